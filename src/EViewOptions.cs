@@ -1,0 +1,10 @@
+public enum EViewOptions
+{
+    /// <summary>
+    /// ShowAll is zero, the default filter.
+    /// </summary>
+    ShowAll,
+    ShowAvailable,
+    ShowComplete,
+    ShowCountNonZero,
+}
