@@ -18,10 +18,10 @@ public class BuildingIcons : MonoBehaviour {
 
 		nPoweredOffCount = oData.m_nPoweredDownCount;
 
-		// Power and land use are read from Resource entries named "PowerUsed" and "LandUsed" in
+		// Power and land use are read from Status entries named "PowerUsed" and "LandUsed" in
 		// the unlock list; a missing entry leaves the value at 0.
 		foreach (ColonyObject colonyObject in oData.m_lUnlockList) {
-			if (colonyObject.m_eType == EObjectType.Resource) {
+			if (colonyObject.m_eType == EObjectType.Status) {
 				if (colonyObject.m_szName == "PowerUsed") {
 					nPower = colonyObject.m_nTotalCount;
 				}

@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// One table entry. m_lUnlockList can hold related entries, and Stat-type entries in it carry stat
-/// values in m_nTotalCount.
+/// One table entry. m_lUnlockList can hold related entries, and Status-type entries in it carry
+/// stat values in m_nTotalCount.
 /// </summary>
 public class ColonyObject
 {
@@ -26,13 +26,13 @@ public class ColonyObject
 	public List<ColonyObject> m_lUnlockList = new List<ColonyObject>();
 
 	/// <summary>
-	/// Returns the count of the first Stat entry with a matching name, or 0 if there is none.
+	/// Returns the count of the first Status entry with a matching name, or 0 if there is none.
 	/// </summary>
 	public int GetStat(string szStatName)
 	{
 		foreach(ColonyObject stat in m_lUnlockList)
 		{
-			if(stat.m_eType == EObjectType.Stat)
+			if(stat.m_eType == EObjectType.Status)
 			{
 				if(stat.m_szName == szStatName)
 				{

@@ -7,12 +7,6 @@ using System;
 //#   and should handle any requests of data	  #
 //#						  #
 //#################################################
-public enum ERefreshState {
-    None,
-    Database,
-    StatManager,
-    Screens
-}
 public class DatabaseManager : MonoBehaviour {
     /// <summary>
     /// Slots are indexed by (int)EObjectType. Every type except None and Count needs an index below

@@ -95,7 +95,7 @@ public class StatManager : MonoBehaviour {
 				//count consumption from this entry
 				foreach(ColonyObject stat in entry.m_lUnlockList)
 				{
-					if(stat.m_eType == EObjectType.Stat && stat.m_szName == szStatToCount)
+					if(stat.m_eType == EObjectType.Status && stat.m_szName == szStatToCount)
 					{
 						//1 for when we don't keep track of numbes of buildings
 						int nLoops = Mathf.Max(entry.m_nTotalCount,1);

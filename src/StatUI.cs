@@ -73,7 +73,7 @@ public class StatUI : MonoBehaviour
 	/// Returns one italic line per nonzero value, so sources that add nothing are left out of the
 	/// tooltip. Inverted shows consumption: 4 becomes "-4" and -2 becomes "+2".
 	/// </summary>
-	protected string StatToString(string szStatname, int nValue, EStatSigned eSign)
+	protected string StatToString(string szStatname, int nValue, EStatSigned eSign = EStatSigned.Normal)
 	{
 		var szResult = string.Empty;
 		if (nValue != 0) {

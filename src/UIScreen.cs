@@ -256,9 +256,9 @@ public class UIScreen : MonoBehaviour
 
 	bool GetIsStockpile(string szStatName)
 	{
-		// Stockpile stats are the enum members before StockpileEnd. This relies on the enum values
+		// Stockpile stats are the enum members before GameRules. This relies on the enum values
 		// being ordered, since GetValues returns them sorted and the loop stops at the first one
-		// at or past StockpileEnd.
+		// at or past GameRules.
 		foreach (EColonyStats stat in System.Enum.GetValues(typeof(EColonyStats)))
 		{
 			if(stat == EColonyStats.None)
@@ -266,7 +266,7 @@ public class UIScreen : MonoBehaviour
 				continue;
 			}
 
-			if(stat >= EColonyStats.StockpileEnd)
+			if(stat >= EColonyStats.GameRules)
 			{
 				break;
 			}
