@@ -322,11 +322,6 @@ namespace UnityEngine
 			return new Color(from.r + (to.r - from.r) * t, from.g + (to.g - from.g) * t,
 				from.b + (to.b - from.b) * t, from.a + (to.a - from.a) * t);
 		}
-
-		public override string ToString()
-		{
-			return string.Format("RGBA({0:0.##}, {1:0.##}, {2:0.##}, {3:0.##})", r, g, b, a);
-		}
 	}
 
 	public static class Mathf
