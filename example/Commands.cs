@@ -206,6 +206,8 @@ public static class Commands
 					break;
 				case Image image:
 					sbOut.Append(image.enabled ? " image on" : " image off").Append(image.sprite ? " " + image.sprite.name : string.Empty);
+					Color color = image.color;
+					sbOut.Append(string.Format(CultureInfo.InvariantCulture, " color {0:0.00} {1:0.00} {2:0.00} {3:0.00}", color.r, color.g, color.b, color.a));
 					break;
 				case CanvasRenderer canvasRenderer:
 					sbOut.Append(" alpha ").Append(canvasRenderer.GetAlpha().ToString("0.00", CultureInfo.InvariantCulture));
