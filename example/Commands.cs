@@ -79,6 +79,10 @@ public static class Commands
 				}
 				return sbOut.ToString();
 		}
+		if (!new[] { "click", "type", "pick", "toggle", "hover", "leave" }.Contains(aWords[0]))
+		{
+			return "Unknown command: " + aWords[0] + "\n";
+		}
 		string szTarget = aWords[0] == "click" || aWords[0] == "hover" || aWords[0] == "leave" ? szRest : aTargetAndValue[0];
 		GameObject target = Find(szTarget);
 		if (target == null)
@@ -135,9 +139,9 @@ public static class Commands
 				{
 					trigger.OnPointerExit(new PointerEventData());
 				}
-				return string.Empty;
+				break;
 		}
-		return "Unknown command: " + aWords[0] + "\n";
+		return string.Empty;
 	}
 
 	/// <summary>
