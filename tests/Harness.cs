@@ -40,11 +40,6 @@ public abstract class TabletTest : IDisposable
 		m_Server.Stop();
 	}
 
-	protected void StopServer()
-	{
-		m_Server.Stop();
-	}
-
 	/// <summary>
 	/// Runs the commands, a frame after each; each must be carried out without a word.
 	/// </summary>

@@ -230,7 +230,7 @@ namespace UnityEngine
 		public Vector2 offsetMin { get; set; }
 		public Vector2 offsetMax { get; set; }
 		public Vector2 anchoredPosition { get; set; }
-		public Rect rect { get { return new Rect(0f, 0f, sizeDelta.x, sizeDelta.y); } }
+		public Rect rect { get { return new Rect(sizeDelta.x, sizeDelta.y); } }
 	}
 
 	public struct Vector2
@@ -282,17 +282,16 @@ namespace UnityEngine
 		}
 	}
 
+	/// <summary>
+	/// Only the size, which is all that src/ reads.
+	/// </summary>
 	public struct Rect
 	{
-		public float x;
-		public float y;
 		public float width;
 		public float height;
 
-		public Rect(float fX, float fY, float fWidth, float fHeight)
+		public Rect(float fWidth, float fHeight)
 		{
-			x = fX;
-			y = fY;
 			width = fWidth;
 			height = fHeight;
 		}
