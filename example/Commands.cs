@@ -145,8 +145,8 @@ public static class Commands
 	}
 
 	/// <summary>
-	/// A path of names from a root, or else the first active Button whose object or children show
-	/// exactly that text.
+	/// A path from a root, each step a child's name or else the child that shows that text, or else
+	/// the first active Button whose object or children show exactly that text.
 	/// </summary>
 	public static GameObject Find(string szTarget)
 	{
@@ -155,6 +155,7 @@ public static class Commands
 		for (int i = 1; i < aNames.Length && obj; i++)
 		{
 			Transform[] aChildren = obj.transform.Cast<Transform>().Where(child => child.name == aNames[i]).ToArray();
+			aChildren = aChildren.Length > 0 ? aChildren : obj.transform.Cast<Transform>().Where(child => Shows(child.gameObject, aNames[i])).ToArray();
 			obj = aChildren.Select(child => child.gameObject).OrderBy(child => !child.activeInHierarchy).FirstOrDefault();
 		}
 		return obj ? obj : Player.Roots.Select(root => FindButton(root, szTarget)).FirstOrDefault(button => button);
