@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
+using System.Text.Json;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -160,13 +161,13 @@ public class RuleTests : TabletTest
 			"pick Canvas/Edit/UnlockPanel/UnlockType1 Tech", "pick Canvas/Edit/UnlockPanel/UnlockName1 Fusion", "click Save", "wait 0.5");
 		string[] aNames = { "PowerUsed", "LandUsed", "Accommodation", "None", "None", "None", "Fusion", "None", "None", "None" };
 		string[] aCounts = { "2", "1", "5", "0", "0", "0", "0", "0", "0", "0" };
-		JsonRecord hab = new JsonRecord(ServerRecord("Building", "Hab").Value);
+		JsonElement hab = ServerRecord("Building", "Hab").Value;
 		for (int i = 0; i < aNames.Length; i++)
 		{
-			Assert.Equal(aNames[i], hab["UnlockName" + i]);
-			Assert.Equal(aCounts[i], hab["UnlockCount" + i]);
+			Assert.Equal(aNames[i], hab.GetProperty("UnlockName" + i).GetString());
+			Assert.Equal(aCounts[i], hab.GetProperty("UnlockCount" + i).GetString());
 		}
-		Assert.Equal("Tech", hab["UnlockType6"]);
+		Assert.Equal("Tech", hab.GetProperty("UnlockType6").GetString());
 
 		Do("wait 10", "click Hab");
 		Assert.Equal("2", Find("Canvas/Edit/CostPanel/PowerCost").GetComponent<InputField>().text);
@@ -174,13 +175,6 @@ public class RuleTests : TabletTest
 		Assert.Equal("5", Find("Canvas/Edit/StatPanel/StatValue1").GetComponent<InputField>().text);
 		Dropdown unlockName = Find("Canvas/Edit/UnlockPanel/UnlockName1").GetComponent<Dropdown>();
 		Assert.Equal("Fusion", unlockName.options[unlockName.value].text);
-	}
-
-	class JsonRecord
-	{
-		readonly System.Text.Json.JsonElement m_Element;
-		public JsonRecord(System.Text.Json.JsonElement element) { m_Element = element; }
-		public string this[string szKey] { get { return m_Element.GetProperty(szKey).GetString(); } }
 	}
 
 	[Fact]

@@ -92,7 +92,6 @@ namespace SimpleJSON
 		readonly List<KeyValuePair<string, JSONNode>> m_lItems = new List<KeyValuePair<string, JSONNode>>();
 
 		public override int Count { get { return m_lItems.Count; } }
-		public override JSONNode this[int nIndex] { get { return nIndex >= 0 && nIndex < m_lItems.Count ? m_lItems[nIndex].Value : null; } }
 		public override JSONNode this[string szKey] { get { return m_lItems.FirstOrDefault(item => item.Key == szKey).Value; } }
 
 		public void Add(string szKey, JSONNode item)
