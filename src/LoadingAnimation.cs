@@ -59,12 +59,12 @@ public class LoadingAnimation : MonoBehaviour
     }
 
     /// <summary>
-    /// Clears the text so the animation restarts from the first line when re-enabled; the index is
-    /// not reset.
+    /// Clears the text and the index so the animation restarts from the first line when re-enabled.
     /// </summary>
     private void OnDisable()
     {
         m_fTimer = 0f;
+        m_nTextIndex = 0;
         m_szLoadingText = string.Empty;
         m_AnimatedText.text = m_szLoadingText;
     }

@@ -46,8 +46,10 @@ public class QuestionScreen : MonoBehaviour
 
     public void ButtonYes()
     {
-        if(m_YesCallback != null)
-            m_YesCallback();
+        // Hidden first, so a yes action that shows a new prompt keeps it.
+        YesButtonCallback yesCallback = m_YesCallback;
         Hide();
+        if(yesCallback != null)
+            yesCallback();
     }
 }

@@ -50,7 +50,7 @@ public class SoundList : MonoBehaviour
     {
         int nNumberOfElements = m_SoundManager.GetSoundCount();
         // Only MAX_ELEMENTS rows exist; extra sounds are not shown.
-        if (nNumberOfElements >= MAX_ELEMENTS)
+        if (nNumberOfElements > MAX_ELEMENTS)
         {
             Debug.LogError("Insufficient GUI Elements! in UIScreen");
         }

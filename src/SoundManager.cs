@@ -5,7 +5,7 @@ public class SoundManager : MonoBehaviour
 	public GameObject m_SoundEventPrefab;
 	public AudioClip[] m_SoundList;
 
-	AudioSource[] m_AudioSourceList;
+	AudioSource[] m_AudioSourceList = new AudioSource[0];
 
 	/// <summary>
 	/// Gives each clip its own pooled AudioSource, so indices match m_SoundList.
@@ -13,8 +13,7 @@ public class SoundManager : MonoBehaviour
 	void Awake()
 	{
 		int nCount = m_SoundList.Length;
-		// If the list is empty, m_AudioSourceList stays null, and every other member would then
-		// dereference null.
+		// If the list is empty, m_AudioSourceList stays empty.
 		if(nCount > 0)
 		{
 			m_AudioSourceList = new AudioSource[nCount];

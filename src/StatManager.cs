@@ -481,7 +481,8 @@ public class StatManager : MonoBehaviour {
 		int nPopulationActive = GetStat(EResource.PopulationActive, EChange.Production, ESource.SurplusTotal);
 		int nPopulationNonPeople = GetStat(EResource.PopulationNonPeople, EChange.Production, ESource.SurplusTotal);
 
-		int TotalFoodProduced = FoodFreshProduced + nFoodFreshTotal;
+		// A pollution penalty larger than the fresh food leaves none, not less than none.
+		int TotalFoodProduced = Mathf.Max(FoodFreshProduced + nFoodFreshTotal, 0);
 
 		int TotalFoodConsumed = 0;
 		int FoodPreservedConsumed = 0;
@@ -499,8 +500,6 @@ public class StatManager : MonoBehaviour {
 		//non-people needs someplace to put spoiled food
 		SetStat(EResource.FoodPreserved, EChange.Consumption, ESource.NonPeople, nPopulationNonPeople);
 	
-		// If the fresh food left goes below zero, for example from a large pollution penalty, the
-		// Min returns a negative value. Preserved food then takes more than the full demand.
 		nFoodLoop = Mathf.Min(TotalFoodProduced - TotalFoodConsumed, nPolicyTotal);
 		nFreshFoodLeftOver = nPolicyTotal - nFoodLoop;
 		TotalFoodConsumed += nFoodLoop;

@@ -35,12 +35,13 @@ public class StatUI : MonoBehaviour
 	{
 		m_tooltip = GetComponent<TooltipTrigger>();
 		m_UI = GetComponent<ColonyObjectUI>();
-		// Without an object tagged DatabaseManager the StatManager stays null, and Update then
-		// returns early every frame, leaving the panel unchanged.
+		// Without an object tagged DatabaseManager the StatManager stays null, and the panel is
+		// disabled, since the subclasses' Update reads it unchecked.
 		var oDB = GameObject.FindGameObjectWithTag("DatabaseManager");
 		if (oDB) {
 			m_StatManager = oDB.GetComponent<StatManager>();
 		}
+		enabled = m_StatManager != null;
 	}
 
 	protected virtual void Update()

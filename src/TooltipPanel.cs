@@ -119,9 +119,9 @@ public class TooltipPanel : MonoBehaviour {
 		// parent.
 		m_rectTransform.SetAsLastSibling();
 
-		// Interrupting a fade-out chains into FadeInPending; any other state restarts the delay,
-		// so hovering an already visible tooltip fades it from its current alpha.
-		if (m_eFadeState == EFadeState.FadeOut) {
+		// Interrupting a fade-out, or new text while the panel shows, chains into FadeInPending;
+		// any other state restarts the delay, so hovering the shown tooltip again keeps its text.
+		if (m_eFadeState == EFadeState.FadeOut || (m_fFadeAmount > 0f && text != tooltipText.text)) {
 			m_eFadeState = EFadeState.FadeInPending;
 		}
 		else {

@@ -91,7 +91,7 @@ public class UIScreen : MonoBehaviour
 			// two calls.
 			db.StartDBAccess();
 			int count = db.GetEntryCount();
-			if(count >= MAX_ELEMENTS)
+			if(count > MAX_ELEMENTS)
 			{
 				Debug.LogError("Insufficient GUI Elements! in UIScreen");
 			}

@@ -57,8 +57,9 @@ public class JobTests : TabletTest
 	[Fact]
 	public void J3_EndTurnBooksTheTurnOnYesAndNothingOnNo()
 	{
+		// Its pollution costs a fresh food that the colony lacks; preserved food still feeds only the two people.
 		Seed(Obj(EObjectType.Building, "Farm", 1, Status("FoodPreserved", 4), Status("Water", 3), Status("WaterStorage", 10),
-				Status("Materials", 2), Status("Polymers", 1), Status("Organics", 5), Status("Labour", 6)),
+				Status("Materials", 2), Status("Polymers", 1), Status("Organics", 5), Status("Labour", 6), Status("PollutionProduced", 2)),
 			Status("FoodPreserved", 10), Status("Water", 5), Status("Materials", 20), Status("Polymers", 3),
 			Status("Organics", 4), Status("PopulationActive", 2), Status("DataVersion", 3));
 		Do("click Stats", "click End Turn", "click No", "wait 1");
@@ -214,6 +215,9 @@ public class JobTests : TabletTest
 		Scene.Build();
 		Commands.m_bRealTime = true;
 		Do("wait 0.5");
+		Find("Main Camera/Loading/Boot").SetActive(false);
+		Find("Main Camera/Loading/Boot").SetActive(true);
+		Do("wait 0.15");
 		Commands.m_bRealTime = false;
 		Assert.True(Find("Main Camera/Loading").activeSelf);
 		Assert.StartsWith("Onboard Distributed Intelligence Network", TextOf("Main Camera/Loading/Boot"));
