@@ -13,12 +13,12 @@ public class AlertIcon : MonoBehaviour {
 
 	private ColonyObjectUI m_UIScript;
 	private Image m_BackgroundImage;
-	private ScreenManager m_ScreenManger;
+	private ScreenManager m_ScreenManager;
 
 	void Start() {
 		// The ScreenManager must sit on the root of the hierarchy, since its global lerp drives
 		// the shared flash.
-		m_ScreenManger = transform.root.GetComponent<ScreenManager>();
+		m_ScreenManager = transform.root.GetComponent<ScreenManager>();
 		m_UIScript = GetComponent<ColonyObjectUI>();
 		m_BackgroundImage = GetComponent<Image>();
 		RefreshGUI();
@@ -27,7 +27,7 @@ public class AlertIcon : MonoBehaviour {
 	void Update() {
 		EImportance eImportance = m_UIScript.GetImportance();
 
-		float fLerp = m_ScreenManger.GetGlobalLerp();
+		float fLerp = m_ScreenManager.GetGlobalLerp();
 
 		// Only High importance flashes: the background blends white to red and the icon fades in
 		// step with the shared lerp, so every alert pulses together.

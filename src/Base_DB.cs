@@ -112,11 +112,9 @@ public class Base_DB
 		return webItem;
 	}
 
-	protected void CreateTable(string m_szTableName)
+	protected void CreateTable(string szTableName)
 	{
-		// The parameter hides the field of the same name, so the table created is the one passed
-		// in.
-		WebRequest webItem = DatabaseCreator.CreateTable(m_szTableName, m_szAuthCode, m_szPHPFileName);
+		WebRequest webItem = DatabaseCreator.CreateTable(szTableName, m_szAuthCode, m_szPHPFileName);
 		if(webItem != null)
 		{
 			m_lWebRequestList.Add(webItem);

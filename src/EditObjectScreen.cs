@@ -353,7 +353,7 @@ public class EditObjectScreen : MonoBehaviour
 
     private void CalculateUnlockTypes()
     {
-        for (int i = 0; i < STAT_COUNT; ++i)
+        for (int i = 0; i < UNLOCK_COUNT; ++i)
         {
             m_UnlockType[i].options.Clear();
             Dropdown.OptionData noneData = new Dropdown.OptionData();
@@ -373,7 +373,7 @@ public class EditObjectScreen : MonoBehaviour
 
     private void CalculateAllUnlockNames()
     {
-		for (int i = 0; i < STAT_COUNT; ++i)
+		for (int i = 0; i < UNLOCK_COUNT; ++i)
         {
             CalculateUnlockNames(i);
         }

@@ -380,10 +380,9 @@ public class StatManager : MonoBehaviour {
 	{
 		Colony_DB db = DatabaseManager.GetDB(EObjectType.Status);
 
-		// The variable is named for population, but it holds the SygarianPower entry; its count
-		// goes into the Population source of power production.
-		ColonyObject PopulationTotal = db.GetEntry(EColonyStats.SygarianPower.ToString());
-		if(PopulationTotal == null)
+		// The SygarianPower count goes into the Population source of power production.
+		ColonyObject SygarianPower = db.GetEntry(EColonyStats.SygarianPower.ToString());
+		if(SygarianPower == null)
 		{
 			return;
 		}
@@ -391,8 +390,8 @@ public class StatManager : MonoBehaviour {
 		//Production
 		int nPowerProduced = CalculateCommonStatSources(EStat.Power, EResource.Power, EChange.Production);
 		{
-			int nSygarianPower = PopulationTotal.m_nTotalCount;
-			SetStat(EResource.Power, EChange.Production, ESource.Population, PopulationTotal.m_nTotalCount);
+			int nSygarianPower = SygarianPower.m_nTotalCount;
+			SetStat(EResource.Power, EChange.Production, ESource.Population, SygarianPower.m_nTotalCount);
 			nPowerProduced += nSygarianPower;
 		}
 		SetStat(EResource.Power, EChange.Production, ESource.Subtotal, nPowerProduced);
@@ -812,10 +811,9 @@ public class StatManager : MonoBehaviour {
 		}
 		
 		int nNoFoodPenalty = 0;
-		// This checks the preserved food stock, not fresh food. An empty or negative stock applies
-		// the whole no-food penalty.
-		int nFreshStorage = GetStat(EResource.FoodPreserved, EChange.Production, ESource.SurplusTotal);
-		if(nFreshStorage <= 0)
+		// An empty or negative preserved food stock applies the whole no-food penalty.
+		int nPreservedStorage = GetStat(EResource.FoodPreserved, EChange.Production, ESource.SurplusTotal);
+		if(nPreservedStorage <= 0)
 		{
 			nNoFoodPenalty = NoFoodMoralePenalty.m_nTotalCount;
 		}
@@ -939,10 +937,10 @@ public class StatManager : MonoBehaviour {
 	/// </summary>
 	public void EndTurnConfirmed()
 	{
-		int nFreshFoodProduced = GetStat(EResource.FoodPreserved, EChange.Production, ESource.Subtotal);
-		int nFreshFoodUsed = GetStat(EResource.FoodPreserved, EChange.Consumption, ESource.Subtotal);
-		int nFreshFoodTotal = nFreshFoodProduced - nFreshFoodUsed;
-		DatabaseManager.AdjustResource(EColonyStats.FoodPreserved, nFreshFoodTotal);
+		int nFoodPreservedProduced = GetStat(EResource.FoodPreserved, EChange.Production, ESource.Subtotal);
+		int nFoodPreservedUsed = GetStat(EResource.FoodPreserved, EChange.Consumption, ESource.Subtotal);
+		int nFoodPreservedTotal = nFoodPreservedProduced - nFoodPreservedUsed;
+		DatabaseManager.AdjustResource(EColonyStats.FoodPreserved, nFoodPreservedTotal);
 
 		int nWaterProduced = GetStat(EResource.Water, EChange.Production, ESource.Subtotal);
 		int nWaterUsed = GetStat(EResource.Water, EChange.Consumption, ESource.Subtotal);

@@ -21,13 +21,13 @@ public class StatUICrime : StatUI
 		base.Update();
 
 		//Update from game session
-		var nMoraleProductionPolice = m_StatManager.GetStat(m_eResource,
+		var nLowMorale = m_StatManager.GetStat(m_eResource,
 			EChange.Production, ESource.Morale);
 		// Population and low morale are read from production, so they appear as additions to
 		// crime. High morale is read from consumption, so it appears as a reduction.
 		var nPopulationDeficit = m_StatManager.GetStat(m_eResource,
 			EChange.Production, ESource.Population);
-		var nMoraleProductionHigh = m_StatManager.GetStat(m_eResource,
+		var nHighMorale = m_StatManager.GetStat(m_eResource,
 			EChange.Consumption, ESource.Morale);
 		var szCrimeText = GetCrimeText();
 
@@ -41,7 +41,7 @@ public class StatUICrime : StatUI
 		m_tooltip.text += StatToString("Feature", m_nConsumedFromFeature, EStatSigned.Inverted);
 		m_tooltip.text += StatToString("Tech", m_nConsumedFromTech, EStatSigned.Inverted);
 		m_tooltip.text += StatToString("Policies", m_nConsumedFromPolicies, EStatSigned.Inverted);
-		m_tooltip.text += StatToString("High Morale", nMoraleProductionHigh, EStatSigned.Inverted);
+		m_tooltip.text += StatToString("High Morale", nHighMorale, EStatSigned.Inverted);
 		m_tooltip.text += StatToString("Events", m_nConsumedFromEvents, EStatSigned.Inverted);
 		if (m_tooltip.text.Length > nBeginning) {
 			m_tooltip.text += "\n";
@@ -52,7 +52,7 @@ public class StatUICrime : StatUI
 		m_tooltip.text += StatToString("Feature", m_nProducedFromFeature, EStatSigned.Normal);
 		m_tooltip.text += StatToString("Tech", m_nProducedFromTech, EStatSigned.Normal);
 		m_tooltip.text += StatToString("Policies", m_nProducedFromPolicies, EStatSigned.Normal);
-		m_tooltip.text += StatToString("Low Morale", nMoraleProductionPolice, EStatSigned.Normal);
+		m_tooltip.text += StatToString("Low Morale", nLowMorale, EStatSigned.Normal);
 		m_tooltip.text += StatToString("Events", m_nProducedFromEvents, EStatSigned.Normal);
 		if (m_tooltip.text.Length > nBeginning) {
 			m_tooltip.text += "\n";

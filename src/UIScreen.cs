@@ -100,12 +100,12 @@ public class UIScreen : MonoBehaviour
 			
 			// The panel never shrinks below its designed height. For example, 12 shown rows at 35
 			// give 12*35+30 = 450.
-			float fDesiredWidth = Mathf.Max(m_fScrollPanelStartHeight, (showElements*m_fElementHeight)+30);
+			float fDesiredHeight = Mathf.Max(m_fScrollPanelStartHeight, (showElements*m_fElementHeight)+30);
 			// Changing the offsets can move the panel, so the old scroll position is saved first
 			// and put back unless a reset is wanted.
 			Vector2 prevPos = m_ScrollableArea.anchoredPosition;
 
-			m_ScrollableArea.offsetMin = new Vector2(m_ScrollableArea.offsetMin.x, -fDesiredWidth);
+			m_ScrollableArea.offsetMin = new Vector2(m_ScrollableArea.offsetMin.x, -fDesiredHeight);
 			m_ScrollableArea.offsetMax = new Vector2(m_ScrollableArea.offsetMax.x, 0);
 			
 			if(bResetScroll == false)
