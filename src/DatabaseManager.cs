@@ -9,10 +9,9 @@ using System;
 //#################################################
 public class DatabaseManager : MonoBehaviour {
     /// <summary>
-    /// Slots are indexed by (int)EObjectType. Every type except None and Count needs an index below
-    /// 8.
+    /// Slots are indexed by (int)EObjectType, one for each type below Count.
     /// </summary>
-    static Colony_DB[] m_DatabaseArray = new Colony_DB[8];
+    static Colony_DB[] m_DatabaseArray = new Colony_DB[(int)EObjectType.Count];
     static EObjectType m_eSelectedDB = EObjectType.None; 
     static ERefreshState m_eRefreshState = ERefreshState.None;
     //Auto Refresh Stuff

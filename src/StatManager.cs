@@ -1001,10 +1001,10 @@ public class StatManager : MonoBehaviour {
 	private bool m_bLoadingComplete = false;
 	
 	/// <summary>
-	/// The first dimension must exceed the largest EResource value and the last the largest ESource
-	/// value, or SetStat and GetStat throw.
+	/// Each dimension is sized by its enum's Count, so a value at or past Count makes SetStat and
+	/// GetStat throw.
 	/// </summary>
-	private int[,,]	m_anStats = new int[26, (int)EChange.Count, 16];
+	private int[,,]	m_anStats = new int[(int)EResource.Count, (int)EChange.Count, (int)ESource.Count];
 	
 	
 	/// <summary>
