@@ -14,9 +14,7 @@ public class BuildingIcons : MonoBehaviour {
 
 		int nPower = 0;
 		int nLand = 0;
-		int nPoweredOffCount = 0;
-
-		nPoweredOffCount = oData.m_nPoweredDownCount;
+		int nPoweredOffCount = oData.m_nPoweredDownCount;
 
 		// Power and land use are read from Status entries named "PowerUsed" and "LandUsed" in
 		// the unlock list; a missing entry leaves the value at 0.

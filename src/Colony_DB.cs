@@ -84,11 +84,11 @@ public class Colony_DB : Base_DB
             // though WriteData stores that field.
             data.m_eType = (EObjectType) System.Enum.Parse(typeof(EObjectType), m_szTableName);
             if (dataNode[0]["Importance"] != null)
-                data.m_eImportance = (EImportance) System.Enum.Parse(typeof(EImportance), (string) dataNode[0]["Importance"]);
+                data.m_eImportance = (EImportance) System.Enum.Parse(typeof(EImportance), dataNode[0]["Importance"]);
             if (dataNode[0]["Name"] != null)
-                data.m_szName = (string) dataNode[0]["Name"];
+                data.m_szName = dataNode[0]["Name"];
             if (dataNode[0]["Description"] != null)
-                data.m_szDescription = (string) dataNode[0]["Description"];
+                data.m_szDescription = dataNode[0]["Description"];
             if (dataNode[0]["Count"] != null)
                 data.m_nTotalCount = int.Parse(dataNode[0]["Count"]);
             if (dataNode[0]["PoweredDownCount"] != null)
@@ -119,7 +119,7 @@ public class Colony_DB : Base_DB
                 if(dataNode[0]["UnlockType" + u] != null)
                     unlockObject.m_eType = (EObjectType) System.Enum.Parse(typeof(EObjectType), dataNode[0]["UnlockType" + u]);
                 if (dataNode[0]["UnlockName" + u] != null)
-                    unlockObject.m_szName = (string)dataNode[0]["UnlockName" + u];
+                    unlockObject.m_szName = dataNode[0]["UnlockName" + u];
                 if (dataNode[0]["UnlockCount" + u] != null)
                     unlockObject.m_nTotalCount = int.Parse(dataNode[0]["UnlockCount" + u]);
                 data.m_lUnlockList.Add(unlockObject);

@@ -141,8 +141,7 @@ public class InfoScreen : MonoBehaviour
                 if (szEffectDesc.Length > 0)
                     szEffectDesc += '\n';
 
-                string szStat = FormatStat(oUnlock.m_szName, oUnlock.m_nTotalCount);
-                szEffectDesc += szStat;
+                szEffectDesc += FormatStat(oUnlock.m_szName, oUnlock.m_nTotalCount);
             }
             else
             {
