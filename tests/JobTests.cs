@@ -22,7 +22,7 @@ public class JobTests : TabletTest
 	static readonly int[] s_anRuleValues = { 2, 5, 3, 2, 10, 1, 3, 6, 10, 1, 5, 10, 10, 2 };
 
 	[Fact]
-	public void J1_FreshServerGetsEveryStatusRowAndStatusReloads()
+	public void FreshServerGetsEveryStatusRowAndStatusReloads()
 	{
 		Do("wait 3", "click Stats");
 		for (EColonyStats eStat = 0; eStat < EColonyStats.Count; eStat++)
@@ -38,7 +38,7 @@ public class JobTests : TabletTest
 	}
 
 	[Fact]
-	public void J2_PanelsAndTooltipComeFromTheTables()
+	public void PanelsAndTooltipComeFromTheTables()
 	{
 		Seed(Obj(EObjectType.Building, "Hab", 2, Status("Accommodation", 5), Status("PowerUsed", 1)),
 			Status("PopulationActive", 6), Status("PopulationTotal", 10));
@@ -55,7 +55,7 @@ public class JobTests : TabletTest
 	}
 
 	[Fact]
-	public void J3_EndTurnBooksTheTurnOnYesAndNothingOnNo()
+	public void EndTurnBooksTheTurnOnYesAndNothingOnNo()
 	{
 		// Its pollution costs a fresh food that the colony lacks; preserved food still feeds only the two people.
 		Seed(Obj(EObjectType.Building, "Farm", 1, Status("FoodPreserved", 4), Status("Water", 3), Status("WaterStorage", 10),
@@ -77,7 +77,7 @@ public class JobTests : TabletTest
 	}
 
 	[Fact]
-	public void J4_ListsShowRowsByViewOptionAndFilter()
+	public void ListsShowRowsByViewOptionAndFilter()
 	{
 		ColonyObject hab = Obj(EObjectType.Building, "Hab", 2, Status("PowerUsed", 3), Status("LandUsed", 2), Status("Accommodation", 5));
 		hab.m_nPoweredDownCount = 1;
@@ -98,7 +98,7 @@ public class JobTests : TabletTest
 	}
 
 	[Fact]
-	public void J5_InfoScreenShowsTheEntry()
+	public void InfoScreenShowsTheEntry()
 	{
 		ColonyObject hab = Obj(EObjectType.Building, "Hab", 2, Status("PowerUsed", 3), Status("LandUsed", 2), Status("Accommodation", 5),
 			Obj(EObjectType.Building, "Lab", 0));
@@ -117,7 +117,7 @@ public class JobTests : TabletTest
 	}
 
 	[Fact]
-	public void J6_CompletePaysAndUnlocksAndSellRefundsHalf()
+	public void CompletePaysAndUnlocksAndSellRefundsHalf()
 	{
 		ColonyObject hab = Obj(EObjectType.Building, "Hab", 0, Obj(EObjectType.Building, "Lab", 0));
 		hab.m_nMaterialCost = 51;
@@ -141,7 +141,7 @@ public class JobTests : TabletTest
 	}
 
 	[Fact]
-	public void J7_GMModeScreensAndEscape()
+	public void GMModeScreensAndEscape()
 	{
 		GameObject gm = Find("Canvas/GM");
 		Do("wait 0.2", "key Tab+Q", "key Tab+Q");
@@ -164,7 +164,7 @@ public class JobTests : TabletTest
 	}
 
 	[Fact]
-	public void J8_EditorCreatesRenamesAndDeletesRecords()
+	public void EditorCreatesRenamesAndDeletesRecords()
 	{
 		Do("wait 0.2", "key Tab+Q", "key Tab+Q", "key Tab+Q", "click GM", "click Building", "click Create",
 			"type Canvas/Edit/Name Hab", "type Canvas/Edit/QuantityPanel/Quantity 2", "click Canvas/Edit/CostPanel/MaterialCost/+",
@@ -185,7 +185,7 @@ public class JobTests : TabletTest
 	}
 
 	[Fact]
-	public void J9_SoundRowsPlayAndStop()
+	public void SoundRowsPlayAndStop()
 	{
 		Do("wait 0.2", "click Sound Board", "click Airlock");
 		Assert.Equal("(Playing)", FindSoundDesc("Airlock"));
@@ -206,7 +206,7 @@ public class JobTests : TabletTest
 	}
 
 	[Fact]
-	public void J10_LoadingHidesAndSystemDamageGlitches()
+	public void LoadingHidesAndSystemDamageGlitches()
 	{
 		// A server that takes the connection and never answers keeps the tables loading.
 		TcpListener silent = new TcpListener(IPAddress.Loopback, 0);
@@ -241,7 +241,7 @@ public class JobTests : TabletTest
 	}
 
 	[Fact]
-	public void J11_HighAlertsFlashWithTheirSprite()
+	public void HighAlertsFlashWithTheirSprite()
 	{
 		ColonyObject meteor = Obj(EObjectType.Event, "Meteor", 0);
 		meteor.m_eImportance = EImportance.High;
@@ -259,7 +259,7 @@ public class JobTests : TabletTest
 	}
 
 	[Fact]
-	public void J12_WidgetsChangeOverFrames()
+	public void WidgetsChangeOverFrames()
 	{
 		Do("wait 0.1");
 		RectTransform bar = (RectTransform)Find("Canvas/Widgets/Bar").transform;
@@ -275,7 +275,7 @@ public class JobTests : TabletTest
 	}
 
 	[Fact]
-	public void J13_DebugSwitchShowsTextAndLogs()
+	public void DebugSwitchShowsTextAndLogs()
 	{
 		TextWriter log = System.Console.Error;
 		StringWriter captured = new StringWriter();
