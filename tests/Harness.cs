@@ -18,21 +18,30 @@ using Xunit;
 /// </summary>
 public abstract class TabletTest : IDisposable
 {
-	static readonly HttpClient s_Http = new HttpClient();
+	protected static readonly HttpClient s_Http = new HttpClient();
 	readonly TableServer m_Server;
 	protected readonly string m_szAddr;
 
 	protected TabletTest()
 	{
-		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		int nPort = ((IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop();
+		int nPort = FreePort();
 		m_Server = TableServer.Start("127.0.0.1", nPort);
 		m_szAddr = "http://127.0.0.1:" + nPort + "/";
 		WebManager.m_szServerAddr = m_szAddr;
 		Commands.m_bRealTime = false;
 		Scene.Build();
+	}
+
+	/// <summary>
+	/// A loopback port that nothing listens on.
+	/// </summary>
+	protected static int FreePort()
+	{
+		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		int nPort = ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		return nPort;
 	}
 
 	public void Dispose()

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using System.Net;
 using System.Net.Http;
-using System.Net.Sockets;
 using System.Text.Json;
 using UnityEngine;
 using UnityEngine.UI;
@@ -95,15 +93,12 @@ public class RuleTests : TabletTest
 
 		db.WriteData(Obj(EObjectType.Tech, "Fusion", 5), "Fusion", false);
 		Dictionary<string, string> broken = new Dictionary<string, string> { { "action", "insert" }, { "table", "Tech" }, { "record", "Broken" }, { "data", "not json" } };
-		new HttpClient().PostAsync(m_szAddr, new FormUrlEncodedContent(broken)).Wait();
+		s_Http.PostAsync(m_szAddr, new FormUrlEncodedContent(broken)).Wait();
 		db.StartRefresh();
 		Do("wait 0.2");
 		Assert.Equal(1, db.GetEntry("Fusion").m_nTotalCount);
 
-		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		WebManager.m_szServerAddr = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
-		probe.Stop();
+		WebManager.m_szServerAddr = "http://127.0.0.1:" + FreePort() + "/";
 		db.StartRefresh();
 		Do("wait 0.2");
 		Assert.Equal(1, db.GetEntry("Fusion").m_nTotalCount);

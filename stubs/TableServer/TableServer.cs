@@ -67,13 +67,14 @@ public class TableServer
 	/// </summary>
 	string Answer(NameValueCollection form)
 	{
+		string szTable = form["table"] ?? string.Empty;
 		string szRecord = form["record"] ?? string.Empty;
 		lock (m_dTables)
 		{
-			if (!m_dTables.TryGetValue(form["table"] ?? string.Empty, out OrderedDictionary<string, string> dTable))
+			if (!m_dTables.TryGetValue(szTable, out OrderedDictionary<string, string> dTable))
 			{
 				dTable = new OrderedDictionary<string, string>();
-				m_dTables[form["table"] ?? string.Empty] = dTable;
+				m_dTables[szTable] = dTable;
 			}
 			switch (form["action"])
 			{
